@@ -138,14 +138,14 @@ public class manager : MonoBehaviour {
 					if(Globais.pergOficina == "farois")
 					{
 						Globais.nvFarol ++;
-						txtResp.GetComponent<Text>().text = "Por responder tudo corretamente, vamos te dar um farol nível"+Globais.nvFarol+", visite as outras oficinas para mais melhorias!";
+						txtResp.GetComponent<Text>().text = "Por responder tudo corretamente, vamos te dar um farol nível "+Globais.nvFarol+", visite as outras oficinas para mais melhorias!";
 					}
 					
 
 					if(Globais.pergOficina == "motor")
 					{
 						Globais.nvMotor ++;
-						txtResp.GetComponent<Text>().text = "Por responder tudo corretamente, vamos te dar um motor nível"+Globais.nvMotor+", visite as outras oficinas para mais melhorias!";
+						txtResp.GetComponent<Text>().text = "Por responder tudo corretamente, vamos te dar um motor nível "+Globais.nvMotor+", visite as outras oficinas para mais melhorias!";
 					}
 
 					if(Globais.pergOficina == "carroceria")
