@@ -12,16 +12,17 @@ public static class Program {
 		while ((line = Console.ReadLine ()) != null) {
 			string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			int frames = 1;
-			if (words.Length < 2) {
+			string command = words.Length < 2 ? "" : words [0];
+			if (command == "press") {
+				Input.Press (words [1], words.Length > 2 ? float.Parse (words [2], CultureInfo.InvariantCulture) : 1f);
+			} else if (command == "release") {
+				Input.Release (words [1]);
+			} else if (command == "frames") {
+				frames = int.Parse (words [1]);
+			} else if (command != "click") {
 				Console.WriteLine ("commands: press NAME [VALUE], release NAME, frames N, click NAME");
 				continue;
-			} else if (words [0] == "press") {
-				Input.Press (words [1], words.Length > 2 ? float.Parse (words [2], CultureInfo.InvariantCulture) : 1f);
-			} else if (words [0] == "release") {
-				Input.Release (words [1]);
-			} else if (words [0] == "frames") {
-				frames = int.Parse (words [1]);
-			} else if (words [0] == "click" && !cena.Click (words [1])) {
+			} else if (!cena.Click (words [1])) {
 				Console.WriteLine ("no button " + words [1] + " on screen");
 			}
 			for (int i = 0; i < frames; i++) {
