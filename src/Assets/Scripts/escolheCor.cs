@@ -9,14 +9,10 @@ public Button btD;
 	// Use this for initialization
 	void Start () {
 		
-		Button btn = btA.GetComponent<Button>();
-		btn.onClick.AddListener(verificarA);
-		Button btn2 = btB.GetComponent<Button>();
-		btn2.onClick.AddListener(verificarB);
-		Button btn3 = btC.GetComponent<Button>();
-		btn3.onClick.AddListener(verificarC);
-		Button btn4 = btD.GetComponent<Button>();
-		btn4.onClick.AddListener(verificarD);
+		btA.onClick.AddListener(verificarA);
+		btB.onClick.AddListener(verificarB);
+		btC.onClick.AddListener(verificarC);
+		btD.onClick.AddListener(verificarD);
 
 	}
 	

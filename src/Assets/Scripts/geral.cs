@@ -17,8 +17,7 @@ public class geral : MonoBehaviour {
 
 	void Start () {
 
-		Button btn = bt.GetComponent<Button>();
-		btn.onClick.AddListener(iniciar);
+		bt.onClick.AddListener(iniciar);
 
 
 	}

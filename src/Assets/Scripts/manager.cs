@@ -49,16 +49,11 @@ public class manager : MonoBehaviour {
 		Atual = Random.Range (0, j);
 		PopulateText ();
 
-		Button btn = btA.GetComponent<Button>();
-		btn.onClick.AddListener(verificarA);
-		Button btn2 = btB.GetComponent<Button>();
-		btn2.onClick.AddListener(verificarB);
-		Button btn3 = btC.GetComponent<Button>();
-		btn3.onClick.AddListener(verificarC);
-		Button btn4 = btD.GetComponent<Button>();
-		btn4.onClick.AddListener(verificarD);
-		Button btn5 = btE.GetComponent<Button>();
-		btn5.onClick.AddListener(verificarE);
+		btA.onClick.AddListener(verificarA);
+		btB.onClick.AddListener(verificarB);
+		btC.onClick.AddListener(verificarC);
+		btD.onClick.AddListener(verificarD);
+		btE.onClick.AddListener(verificarE);
 		
 
 	}
