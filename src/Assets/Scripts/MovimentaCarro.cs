@@ -24,14 +24,14 @@ public class MovimentaCarro : MonoBehaviour {
 				if (Input.GetAxis("Vertical") < 0)
 				{	
 					transform.position = new Vector3 (transform.position.x, transform.position.y - speed, transform.position.z);
-					transform.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+					transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
 			
 				}
 				else
 				{
 				
 					transform.position = new Vector3 (transform.position.x, transform.position.y + speed, transform.position.z);
-					transform.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
+					transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
 			
 				}   
 			}
@@ -51,13 +51,13 @@ public class MovimentaCarro : MonoBehaviour {
 				if (Input.GetAxis("Horizontal") < 0)
 				{
 					transform.position = new Vector3 (transform.position.x - speed, transform.position.y, transform.position.z);
-					transform.transform.localRotation = Quaternion.Euler(0f, 0f, -90f);
+					transform.localRotation = Quaternion.Euler(0f, 0f, -90f);
 
 				}
 				else
 				{
 					transform.position = new Vector3 (transform.position.x + speed, transform.position.y, transform.position.z);
-					transform.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+					transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
 				
 				}  
 			}

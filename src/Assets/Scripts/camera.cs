@@ -13,8 +13,8 @@ public class camera : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		px = alvo.transform.position.x;
-		py = alvo.transform.position.y;
+		px = alvo.position.x;
+		py = alvo.position.y;
 
                 if (px > 3.0f && px < 59.0f)
         	{
