@@ -29,7 +29,7 @@ public class manager : MonoBehaviour {
 	
 	private GameObject[] textOptions;
 	public string perguntasOficina;
-	private int j= 0;
+	private int numPerguntas= 0;
 	private int Atual;
 
 	
@@ -46,7 +46,7 @@ public class manager : MonoBehaviour {
 
 	void Start () {
 		LoadSceneData ();
-		Atual = Random.Range (0, j);
+		Atual = Random.Range (0, numPerguntas);
 		PopulateText ();
 
 		btA.onClick.AddListener(verificarA);
@@ -66,7 +66,7 @@ public class manager : MonoBehaviour {
 		if (sorteioliberado == true) {
 			if(numResp<2)
 			{
-				int randNum = Random.Range (0, j);
+				int randNum = Random.Range (0, numPerguntas);
 				if (Atual!=randNum)
 				{
 					Atual = randNum;
@@ -179,8 +179,8 @@ public class manager : MonoBehaviour {
 		XmlElement nodeList = doc ["listaTextos"];
 
 		foreach (XmlNode node in nodeList) {
-			Textos [j] = node.Attributes ["name"].Value;
-			j++;
+			Textos [numPerguntas] = node.Attributes ["name"].Value;
+			numPerguntas++;
 		}
 
 	}
